@@ -40,7 +40,7 @@ public class MainGameController : MonoBehaviour {
 	private static readonly Color MEDIUM_WORD_SCORE_COLOR = new Color(0.7f, 0.7f, 0.0f);
 	private static readonly Color BIG_WORD_SCORE_COLOR = new Color(0.8f, 0.2f, 0.2f);
 	/// <summary>
-	/// Indexed by letter count minus one, so 1 letter reads 1.0 and 5 letters read 8.0. Words
+	/// Indexed by letter count, so 1 letter reads 1.0 and 5 letters read 8.0. Words
 	/// longer than the table use its last entry.
 	/// </summary>
 	private static readonly float[] BONUS_MULTIPLIER= new float[] {
@@ -754,7 +754,7 @@ public class MainGameController : MonoBehaviour {
 	}
 	
 	private float GetBonusMultiplier() {
-		int multiplierIndex = selectedLetters.Count - 1;
+		int multiplierIndex = selectedLetters.Count;
 		float multiplier;
 		if (multiplierIndex < BONUS_MULTIPLIER.Length) {
 			multiplier = BONUS_MULTIPLIER[multiplierIndex];

@@ -172,4 +172,11 @@ public class MainGameTests : GameTest {
 		Assert.StartsWith("== Home", Do("click yes"));
 		Assert.False(PlayerPrefs.HasKey("GameState"));
 	}
+
+	[Fact]
+	public void AFourLetterWordWorthThirtyScoresFourTimes() {
+		Play();
+		Assert.Equal("(120) [4x]", Value(Do("drag -2 2 1 2"), "wordScore"));
+		Assert.Equal("120", Value(Do("tap 1 2"), "score"));
+	}
 }
