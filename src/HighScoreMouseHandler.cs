@@ -9,6 +9,7 @@ public class HighScoreMouseHandler : GameObjectMouseHandler {
 
     public override void ClickAction() {
         Debug.Log("HighScoreMouseHandler.ClickAction()");
+        FeedShare();
     }
 
     public void OnGUI() {

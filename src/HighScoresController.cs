@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using Facebook.Unity;
 
 public class HighScoresController : MonoBehaviour {
 
@@ -39,6 +40,7 @@ public class HighScoresController : MonoBehaviour {
         else {
             postText = "Πέτυχα σκορ " + highScoreInfo.score + " πόντων στη Λεξοσύνθεση! Μπορείς να το ξεπεράσεις;";
         }
+        FB.FeedShare(link: new System.Uri(storeUrl), linkDescription: postText, picture: new System.Uri(shareImageUrl));
     }
 
     // Φορτώνει τα high scores ανάλογα αν είναι για games ή για words

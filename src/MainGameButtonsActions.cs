@@ -77,6 +77,7 @@ public class MainGameButtonsActions : MonoBehaviour {
 
 	public void ShareScoreButtonAction() {
 		SoundBase.PlaySound(SoundBase.Instance.buttonClick);
+		this.FeedShare();
 	}
 
 	public void GoHome(object sender, System.EventArgs e) {

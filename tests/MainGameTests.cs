@@ -179,4 +179,17 @@ public class MainGameTests : GameTest {
 		Assert.Equal("(120) [4x]", Value(Do("drag -2 2 1 2"), "wordScore"));
 		Assert.Equal("120", Value(Do("tap 1 2"), "score"));
 	}
+
+	[Fact]
+	public void ShareHandsTheFinalScoreOrATableRowToTheSocialShare() {
+		Play(1);
+		Do("drag -2 2 1 2");
+		Do("tap 1 2");
+		Do("click share");
+		Assert.Contains("FB.FeedShare link: https://store.example.com/app description: Πέτυχα σκορ 120 πόντων στη Λεξοσύνθεση! Μπορείς να το ξεπεράσεις; picture: https://example.com/share.png", log.ToString());
+		Start("HighScores");
+		Do("click words");
+		Do("mouse 1");
+		Assert.Contains("FB.FeedShare link: https://store.example.com/app description: Βρήκα τη λέξη ΝΕΡΟ και κέρδισα 120 πόντους! picture: https://example.com/share.png", log.ToString());
+	}
 }
