@@ -25,8 +25,10 @@ public abstract class GameTest : IDisposable {
 		Console.SetOut(log);
 	}
 
+	// The player logs what a script throws and goes on; no test may leave such a line.
 	public void Dispose() {
 		Console.SetOut(console);
+		Assert.DoesNotContain("Exception:", log.ToString());
 	}
 
 	protected static string Start(string scene = "Home") => Player.Start(scene);
