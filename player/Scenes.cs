@@ -7,7 +7,7 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 
 public static class Scenes {
-	public const string DATABASE_FILE = "data/Database.sql";
+	private const string DATABASE_FILE = "data/Database.sql";
 	private const string STORE_URL = "https://store.example.com/app";
 	private const string SHARE_IMAGE_URL = "https://example.com/share.png";
 
