@@ -81,7 +81,7 @@ public class UtilsUnity {
             yield return null;
         }
         // Start a download of the given URL
-        WWW www = new WWW(url);
+        using WWW www = new WWW(url);
 
         // Wait for download to complete
         yield return www;

@@ -150,7 +150,7 @@ namespace UnityEngine {
 	}
 
 	// Reads a file: or http: URL's bytes at once; the texture is a blank one named by the URL.
-	public class WWW {
+	public class WWW : IDisposable {
 		private static HttpClient client = new HttpClient();
 		private string url;
 
@@ -176,6 +176,10 @@ namespace UnityEngine {
 		public byte[] bytes { get; private set; }
 		public string error { get; private set; }
 		public Texture2D texture => new Texture2D(100, 100) { name = url };
+
+		public void Dispose() {
+			bytes = null;
+		}
 	}
 
 	public class WaitForSeconds {
