@@ -838,16 +838,16 @@ public class MainGameController : MonoBehaviour {
 			0.026644068f // Ω
 		};
 		// Add bonus to vowels so that the game is easier
-		float sumOtherLetters = 0f;
+		float sumVowels = 0f;
 		foreach (int vowelIndex in VOWELS_INDEXES) {
-			sumOtherLetters += letterFrequencies[vowelIndex];
+			sumVowels += letterFrequencies[vowelIndex];
 		}
 		// The vowel frequencies are summed above; this is the remaining share.
-		float sumVowels = 1 - sumOtherLetters;
+		float sumConsonants = 1 - sumVowels;
 		float vowelRelation = 1.1f;
 		// Vowels grow by 10% and the rest are scaled so the total stays the same: 1.1·V + k·(1 −
 		// V) = 1.
-		float consonantRelation = (1 - (vowelRelation * (1 - sumVowels))) / sumVowels;
+		float consonantRelation = (1 - (vowelRelation * (1 - sumConsonants))) / sumConsonants;
 		int j = VOWELS_INDEXES.Length - 1;
 		for (int i = letterFrequencies.Length - 1; i >= 0; i--) {
 			// Both walks go from the end, so j always points at the next vowel at or below i.
