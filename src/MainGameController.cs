@@ -555,7 +555,7 @@ public class MainGameController : MonoBehaviour {
 			int diffY = letterCoords.GetY() - previousLetter.GetY();
 			// The line sits halfway between the two letters. Rows grow downward on screen, so the
 			// y offset is added.
-			GameObject lineObject = (GameObject) Instantiate(linePrefab, new Vector3(currentLetterPosition.x - (letterWidth * diffX / 2.0f), currentLetterPosition.y + (letterWidth * diffY / 2.0f), currentLetterPosition.z),
+			GameObject lineObject = Instantiate(linePrefab, new Vector3(currentLetterPosition.x - (letterWidth * diffX / 2.0f), currentLetterPosition.y + (letterWidth * diffY / 2.0f), currentLetterPosition.z),
 				new Quaternion());
 			float angle;
 			// Product 1 means a down-right or up-left step and -1 the other diagonal; otherwise
@@ -712,17 +712,17 @@ public class MainGameController : MonoBehaviour {
 	/// <param name="index">Row or column index.</param>
 	/// <param name="zeroCol">Whether the arrow is placed left of the grid (row arrow) or above it (column arrow).</param>
 	private GameObject CreateArrowSprite(int index, bool zeroCol) {
-		GameObject letterSprite;
+		GameObject arrowSprite;
 		if (zeroCol) {
-			letterSprite = (GameObject) Instantiate(arrowPrefab, new Vector3(gridTopLeftCoords.x - letterWidth, gridTopLeftCoords.y - (letterWidth * index), 0), new Quaternion());
+			arrowSprite = Instantiate(arrowPrefab, new Vector3(gridTopLeftCoords.x - letterWidth, gridTopLeftCoords.y - (letterWidth * index), 0), new Quaternion());
 		}
 		else {
-			letterSprite = (GameObject) Instantiate(arrowPrefab, new Vector3(gridTopLeftCoords.x + (letterWidth * index), gridTopLeftCoords.y + letterWidth, 0), new Quaternion());
-			letterSprite.transform.Rotate(new Vector3(0, 0, -90));
+			arrowSprite = Instantiate(arrowPrefab, new Vector3(gridTopLeftCoords.x + (letterWidth * index), gridTopLeftCoords.y + letterWidth, 0), new Quaternion());
+			arrowSprite.transform.Rotate(new Vector3(0, 0, -90));
 		}
 		// Parent to move along with grid
-		UtilsUnity.SetParent(letterSprite, lettersGridObject);
-		return letterSprite;
+		UtilsUnity.SetParent(arrowSprite, lettersGridObject);
+		return arrowSprite;
 	}
 	
 	/// <summary>
@@ -732,7 +732,7 @@ public class MainGameController : MonoBehaviour {
 	/// <param name="col">Column.</param>
 	/// <param name="row">Row.</param>
 	private GameObject CreateLetterSprite(int col, int row) {
-		GameObject letterSprite = (GameObject) Instantiate(letterPrefab, new Vector3(gridTopLeftCoords.x + (letterWidth * col), gridTopLeftCoords.y - (letterWidth * row), 0), new Quaternion());
+		GameObject letterSprite = Instantiate(letterPrefab, new Vector3(gridTopLeftCoords.x + (letterWidth * col), gridTopLeftCoords.y - (letterWidth * row), 0), new Quaternion());
 		// Parent to move along with grid
 		UtilsUnity.SetParent(letterSprite, lettersGridObject);
 		// Set letter text
