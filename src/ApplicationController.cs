@@ -33,16 +33,16 @@ public class ApplicationController
 
     public static void ShowSimpleMessageDialog(GameObject simpleMessageTemplate, String message)
     {
-        GameObject simpleMessageDialog_Option = UnityEngine.Object.Instantiate(simpleMessageTemplate);
-        UtilsUnity.SetParent(simpleMessageDialog_Option, simpleMessageTemplate.transform.parent.gameObject);
+        GameObject simpleMessageDialog = UnityEngine.Object.Instantiate(simpleMessageTemplate);
+        UtilsUnity.SetParent(simpleMessageDialog, simpleMessageTemplate.transform.parent.gameObject);
         // The template must have a child 0 whose child 1 carries a Text, or this throws.
-        simpleMessageDialog_Option
+        simpleMessageDialog
             .transform.GetChild(0)
             .GetChild(1)
             .gameObject
             .GetComponent<Text>()
             .text =
                 message;
-        simpleMessageDialog_Option.SetActive(true);
+        simpleMessageDialog.SetActive(true);
     }
 }
