@@ -11,7 +11,7 @@ public class LetterAnimationInfo {
 	
 	private GameObject gameObject;
 	private bool destroyOnAnimationFinish;
-	private LetterAnimationInfo.AnimationType animationType;
+	private AnimationType animationType;
 	private float targetScale;
 	private Vector3 immediateTargetPosition;
 	private float timeElapsed;
@@ -108,7 +108,7 @@ public class LetterAnimationInfo {
 	/// animation of a given letter.
 	/// </summary>
 	public override bool Equals(object obj) {
-		if ((null == obj)){
+		if (null == obj) {
 			return false;
 		}
 		if (this.GetType() != obj.GetType()) {
