@@ -133,9 +133,9 @@ public class LettersGrid {
 	public static void ShiftToBottom<E>(E[,] objectArray, List<E>[] newObjects, E nullValue) {
 		int cols = objectArray.GetLength(0);
 		for (int x = cols - 1; x >= 0; x--) {
-			int count = objectArray.GetLength(1) - 1;
+			int lastRow = objectArray.GetLength(1) - 1;
 			int insertionIndex = -1;
-			for (int y = count; y >= 0; y--) {
+			for (int y = lastRow; y >= 0; y--) {
 				E obj = objectArray[x, y];
 				if ((null == obj) || (obj.Equals(nullValue))) {
 					// insertionIndex starts at the lowest empty cell; each later value moves down
