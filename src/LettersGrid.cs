@@ -60,8 +60,7 @@ public class LettersGrid {
 	}
 
 	/// <summary>
-	/// With swapRows true this swaps two columns of the [col, row] array, with false two rows,
-	/// despite the flag's name.
+	/// With swapRows true this swaps two rows of the [col, row] array, with false two columns.
 	/// </summary>
 	public void Swap(int index1, int index2, bool swapRows) {
 		Swap<int>(this.alphabetIndexes, index1, index2, swapRows);
@@ -109,16 +108,16 @@ public class LettersGrid {
 
 	public static void Swap<E>(E[,] array, int index1, int index2, bool swapRows) {
 		if (swapRows) {
-			int rows = array.GetLength(0);
-			for (int i = rows - 1; i >= 0; i--) {
+			int cols = array.GetLength(0);
+			for (int i = cols - 1; i >= 0; i--) {
 				E tmp = array[i, index1];
 				array[i, index1] = array[i, index2];
 				array[i, index2] = tmp;
 			}
 		}
 		else {
-			int cols = array.GetLength(1);
-			for (int i = cols - 1; i >= 0; i--) {
+			int rows = array.GetLength(1);
+			for (int i = rows - 1; i >= 0; i--) {
 				E tmp = array[index1, i];
 				array[index1, i] = array[index2, i];
 				array[index2, i] = tmp;
